@@ -95,7 +95,7 @@ namespace TrackingController
 			Position = new Position(lat,lon);
 
 			Controller.CurrentTracker = this;
-			StreamWriter sw = File.AppendText(LogFilePath(m_controller.WorkDir + @"\profile\"));
+			StreamWriter sw = File.AppendText(LogFilePath(Path.Combine(m_controller.WorkDir, "profile" + Path.DirectorySeparatorChar)));
 			sw.WriteLine(ID + "\t" + DateTime.Now.ToString() + ": " + Position.Latitude + " " + Position.Longitude);
 			sw.Close();
 

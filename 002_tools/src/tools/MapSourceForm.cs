@@ -942,7 +942,7 @@ namespace tools
 				// The XML file is read with its schema ignored, so only the columns defined on
 				// dtMapSource are loaded. A missing or unreadable file leaves the table empty and
 				// shows the exception text.
-				dataSet1.ReadXml(WorkDir + @"\mapsource.xml",XmlReadMode.IgnoreSchema);
+				dataSet1.ReadXml(System.IO.Path.Combine(WorkDir, "mapsource.xml"),XmlReadMode.IgnoreSchema);
 			}
 			catch(Exception e2)
 			{
@@ -980,7 +980,7 @@ namespace tools
 			{
 				// The whole dataset is written back to the same path it was read from, with no
 				// schema.
-				dataSet1.WriteXml(WorkDir + @"\mapsource.xml",XmlWriteMode.IgnoreSchema);
+				dataSet1.WriteXml(System.IO.Path.Combine(WorkDir, "mapsource.xml"),XmlWriteMode.IgnoreSchema);
 			}
 			catch(Exception e)
 			{

@@ -156,7 +156,7 @@ namespace tools
 			{
 				// A missing background is replaced lazily at paint time with the equidistant world
 				// map in the controller's work directory.
-				m_imageFile=Controller.WorkDir+"\\earthEquidistant.gif";
+				m_imageFile=System.IO.Path.Combine(Controller.WorkDir,"earthEquidistant.gif");
 				this.LoadImage(m_imageFile,90,-180,180,-90);
 			}
 			g.DrawImage(m_background,this.AutoScrollPosition.X,this.AutoScrollPosition.Y,m_background.Width,m_background.Height);
