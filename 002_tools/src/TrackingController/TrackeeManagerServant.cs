@@ -41,6 +41,8 @@ namespace TrackingController
 			try
 			{
 				tracker = new TrackeeServant(Color.Red,Controller);
+				tracker.ID = TrackeeServant.getTrackeeIndentity();
+				tracker.Label = tracker.ID;
 				Controller.Trackees.Add(tracker);
 				trackerID = tracker.ID;
 				ObjRef or = RemotingServices.Marshal(tracker,trackerID);				

@@ -36,19 +36,26 @@ namespace TrackingController
 			return new System.Drawing.Point(iPointX,iPointY);
 		}
 
+		// Degrees, minutes and seconds all come from one rounded count of seconds, so they stay
+		// normalised (10.1 is 10 6' 00", never 10 5' 60").
+		private static int Seconds(double degrees)
+		{
+			return (int)(Math.Abs(degrees) * 3600 + 0.5);
+		}
+
 		public int LonDegree()
 		{
-			return (int)Math.Abs(longitude); 
+			return Seconds(longitude) / 3600; 
 		}
 
 		public int LonMin() 
 		{
-			return (int)((Math.Abs(longitude) - (int)Math.Abs(longitude)) * 60) ;
+			return Seconds(longitude) / 60 % 60;
 		}
 
 		public int LonSec() 
 		{
-			return (int)(Math.Abs(longitude) * 3600 - (LonDegree() * 3600 + LonMin() * 60 ) + 0.5); 
+			return Seconds(longitude) % 60; 
 		}
 
 		public string LonState()
@@ -60,17 +67,17 @@ namespace TrackingController
 		}
 		public int LatDegree()
 		{
-			return (int)Math.Abs(latitude);
+			return Seconds(latitude) / 3600;
 		}
 
 		public int LatMin()
 		{
-			return (int)((Math.Abs(latitude)-(int)Math.Abs(latitude))*60);
+			return Seconds(latitude) / 60 % 60;
 		}
 
 		public int LatSec() 
 		{
-			return (int)(Math.Abs(latitude) * 3600 - (LatDegree() * 3600 + LatMin() * 60 ) + 0.5); 
+			return Seconds(latitude) % 60; 
 		}
 
 		public string LatState()
@@ -88,7 +95,7 @@ namespace TrackingController
 			if(LonMin() > 0)
 				lonStr = lonStr + Convert.ToString(LonMin()) + "' ";
 			else
-				lonStr = lonStr + "00'";
+				lonStr = lonStr + "00' ";
 
 			if(LonSec() > 0)
 				lonStr = lonStr + Convert.ToString(LonSec()) + "\" ";
@@ -106,7 +113,7 @@ namespace TrackingController
 			if(LatMin() > 0)
 				latStr = latStr + Convert.ToString(LatMin()) + "' ";
 			else
-				latStr = latStr + "00'";
+				latStr = latStr + "00' ";
 			if(LatSec() > 0)
 				latStr = latStr + Convert.ToString(LatSec()) + "\" ";
 			else

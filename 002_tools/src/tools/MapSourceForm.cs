@@ -961,8 +961,8 @@ namespace tools
 			this.cmMapSource = (System.Windows.Forms.CurrencyManager)this.BindingContext[this.dtMapSource];
 			this.cmMapSource.Position = 0;
 			status = "start";
-			// The form starts in browse mode with the "start" status. With an empty table the
-			// position is -1, so none of the rows are written.
+			// The form starts in browse mode with the "start" status, which writes nothing into
+			// the rows.
 			isEnabled(false);
 
 		}
@@ -1018,8 +1018,8 @@ namespace tools
 
 		private void button_delete_Click(object sender, System.EventArgs e)
 		{
-			// Delete only switches to entry mode. The row is removed when Ok or Cancel is clicked,
-			// while status is still "delete".
+			// Delete only switches to entry mode. The row is removed when Ok is clicked, while
+			// status is still "delete".
 			status = "delete";
 			isEnabled(true);
 		}
@@ -1032,16 +1032,13 @@ namespace tools
 
 		private void button_ok_Click(object sender, System.EventArgs e)
 		{
+			isEnabled(false);
 			if(status == "delete")
 				dtMapSource.Rows.RemoveAt(this.cmMapSource.Position);
-			isEnabled(false);
 		}
 
 		private void button_cancel_Click(object sender, System.EventArgs e)
 		{
-			// With status "delete", Cancel removes the row just as Ok does.
-			if(status == "delete")
-				dtMapSource.Rows.RemoveAt(this.cmMapSource.Position);
 			isEnabled(false);
 		}
 		/// <summary>
@@ -1069,8 +1066,8 @@ namespace tools
 			this.groupBox5.Enabled = Enable;
 			if(!Enable)
 			{
-				// A partly filled set of boxes leaves the stored value unchanged. Outside "start",
-				// a fully empty set also leaves it unchanged.
+				// A partly filled set of boxes leaves the stored value unchanged. A fully empty set
+				// clears it only when the user emptied the boxes while editing.
 				if(this.textBox_top1.Text !="" && this.textBox_top2.Text !="" && this.textBox_top3.Text !="")
 				{
 					double top;
@@ -1080,7 +1077,7 @@ namespace tools
 						top  =  - top;
 					this.dtMapSource.Rows[this.cmMapSource.Position]["TopLatitude"] = top;
 				}
-				else if(status == "start" && this.cmMapSource.Position>=0)
+				else if(status == "edit" && this.cmMapSource.Position>=0)
 					this.dtMapSource.Rows[this.cmMapSource.Position]["TopLatitude"] = DBNull.Value;
          
 				if(this.textBox_left1.Text !="" && this.textBox_left2.Text !="" && this.textBox_left3.Text !="")
@@ -1092,7 +1089,7 @@ namespace tools
 						left = 0 - left;
 					this.dtMapSource.Rows[this.cmMapSource.Position]["LeftLongitude"] = left;
 				}
-				else if(status == "start" && this.cmMapSource.Position>=0)
+				else if(status == "edit" && this.cmMapSource.Position>=0)
 					this.dtMapSource.Rows[this.cmMapSource.Position]["LeftLongitude"] = DBNull.Value;
              
 				if(this.textBox_bottom1.Text !="" && this.textBox_bottom2.Text !="" && this.textBox_bottom3.Text !="")
@@ -1103,7 +1100,7 @@ namespace tools
 						bottom = - bottom;
 					this.dtMapSource.Rows[this.cmMapSource.Position]["BottomLatitude"] = bottom;
 				}
-				else if(status == "start" && this.cmMapSource.Position>=0)
+				else if(status == "edit" && this.cmMapSource.Position>=0)
 					this.dtMapSource.Rows[this.cmMapSource.Position]["BottomLatitude"] = DBNull.Value;
              
 				if(this.textBox_right1.Text !="" && this.textBox_right2.Text !="" && this.textBox_right3.Text !="")
@@ -1116,7 +1113,7 @@ namespace tools
 						right = - right;
 					this.dtMapSource.Rows[this.cmMapSource.Position]["RightLongitude"] = right;
 				}
-				else if(status == "start" && this.cmMapSource.Position>=0)
+				else if(status == "edit" && this.cmMapSource.Position>=0)
 					this.dtMapSource.Rows[this.cmMapSource.Position]["RightLongitude"] = DBNull.Value;
 
 				// The boxes are cleared so the next record's conversion does not pick up values
@@ -1151,13 +1148,12 @@ namespace tools
 					else
 						this.radioButton2.Checked = true;
 					top = Math.Abs(top);
-					int d1 = (int)(top);
-					// Minutes and seconds are truncated, not rounded, so floating-point error can
-					// lose a second. For example, 30.26 can come back as 30° 15' 35".
-					int d2 = (int)((top-d1)*60);
-					// d2/60.0 keeps this division in floating point. Integer division would drop
-					// the minutes from the remainder.
-					int d3 = (int)((top-d1-d2/60.0)*3600);
+					// Degrees, minutes and seconds come from one rounded count of seconds, so a
+					// stored 10.1 opens as 10 6' 0" and is stored back unchanged.
+					int s = (int)(top*3600+0.5);
+					int d1 = s/3600;
+					int d2 = s/60%60;
+					int d3 = s%60;
 					this.textBox_top1.Text = System.Convert.ToString(d1);
 					this.textBox_top2.Text = System.Convert.ToString(d2);
 					this.textBox_top3.Text = System.Convert.ToString(d3);
@@ -1173,9 +1169,10 @@ namespace tools
 					else
 						this.radioButton3.Checked = false;
 					left = Math.Abs(left);
-					int d1 = (int)(left);
-					int d2 = (int)((left-d1)*60);
-					int d3 = (int)((left-d1-d2/60.0)*3600);
+					int s = (int)(left*3600+0.5);
+					int d1 = s/3600;
+					int d2 = s/60%60;
+					int d3 = s%60;
 					this.textBox_left1.Text = System.Convert.ToString(d1);
 					this.textBox_left2.Text = System.Convert.ToString(d2);
 					this.textBox_left3.Text = System.Convert.ToString(d3);
@@ -1188,9 +1185,10 @@ namespace tools
 					else
 						this.radioButton5.Checked = false;
 					right = Math.Abs(right);
-					int d1 = (int)(right);
-					int d2 = (int)((right-d1)*60);
-					int d3 = (int)((right-d1-d2/60.0)*3600);
+					int s = (int)(right*3600+0.5);
+					int d1 = s/3600;
+					int d2 = s/60%60;
+					int d3 = s%60;
 
 					this.textBox_right1.Text = System.Convert.ToString(d1);
 					this.textBox_right2.Text = System.Convert.ToString(d2);
@@ -1204,9 +1202,10 @@ namespace tools
 					else
 						this.radioButton8.Checked = true;
 					bottom = Math.Abs(bottom);
-					int d1 = (int)(bottom);
-					int d2 = (int)((bottom-d1)*60);
-					int d3 = (int)((bottom-d1-d2/60.0)*3600);
+					int s = (int)(bottom*3600+0.5);
+					int d1 = s/3600;
+					int d2 = s/60%60;
+					int d3 = s%60;
 
 					this.textBox_bottom1.Text = System.Convert.ToString(d1);
 					this.textBox_bottom2.Text = System.Convert.ToString(d2);

@@ -78,12 +78,11 @@ namespace tools
 			this.LoadImage(imagefile);
 			if(m_vectorMap==null)
 			{
-				if(right-left>0 && bottom-top>0)
+				if(right-left>0 && top-bottom>0)
 				{
-					// Pixels per degree. Here bottom must exceed top, so the usual call with top
-					// 90 and bottom -90 falls to the world default below.
+					// Pixels per degree. Top is the north edge, so it must exceed bottom.
 					m_scaleX=m_background.Width/(right-left);
-					m_scaleY=m_background.Height/(bottom-top);
+					m_scaleY=m_background.Height/(top-bottom);
 					
 					m_latOffset=top;
 					m_lonOffset=left;
@@ -171,6 +170,7 @@ namespace tools
 						// Objects share the zoom and offsets of the background, so they stay
 						// aligned with it after zooming.
 						Point p=t.Position.ToPoint(m_currentZoom*m_scaleX,m_currentZoom*m_scaleY,m_latOffset,m_lonOffset);
+						p.Offset(this.AutoScrollPosition.X,this.AutoScrollPosition.Y);
 						g.FillEllipse(b1,p.X,p.Y,6,6);
 						g.DrawString(t.Label,t.Font,new SolidBrush(t.LabelColor),p.X+5,p.Y+5);
 					}
@@ -194,7 +194,7 @@ namespace tools
 
 
 
-		public void ZoomIn()
+		public void ZoomOut()
 		{
 			if(m_vectorMap!=null)
 			{
@@ -219,7 +219,7 @@ namespace tools
 			Invalidate();
 		}
 		
-		public void ZoomOut()
+		public void ZoomIn()
 		{
 			if(m_vectorMap!=null)
 			{
@@ -261,8 +261,8 @@ namespace tools
 							// Screen to map: latitude falls as Y grows, longitude rises as X
 							// grows. The divisor is zero until a scale is set, which gives
 							// infinities, not an exception.
-							Position pos=new Position((m_latOffset-e.Y/(m_currentZoom*m_scaleY)),
-								(m_lonOffset+e.X/(m_currentZoom*m_scaleX)));
+							Position pos=new Position((m_latOffset-(e.Y-this.AutoScrollPosition.Y)/(m_currentZoom*m_scaleY)),
+								(m_lonOffset+(e.X-this.AutoScrollPosition.X)/(m_currentZoom*m_scaleX)));
 							((mainform)this.MdiParent).statusBarPanel1.Text=pos.LatString();
 							((mainform)this.MdiParent).statusBarPanel2.Text=pos.LonString();
 						}
@@ -274,8 +274,8 @@ namespace tools
 					if(e.Y>this.ClientRectangle.Top)
 						if(e.Y<this.ClientRectangle.Bottom)
 						{
-							double lat=m_latOffset-(double)(e.Y/(m_currentZoom*m_scaleY));
-							double lon=m_lonOffset+(double)(e.X/(m_currentZoom*m_scaleX));
+							double lat=m_latOffset-(double)((e.Y-this.AutoScrollPosition.Y)/(m_currentZoom*m_scaleY));
+							double lon=m_lonOffset+(double)((e.X-this.AutoScrollPosition.X)/(m_currentZoom*m_scaleX));
 							m_capturePos=new Position(lat,lon);
 							((mainform)this.MdiParent).statusBarPanel3.Text="Capture Position "+m_capturePos.LatString();
 							((mainform)this.MdiParent).statusBarPanel4.Text="Capture Position "+m_capturePos.LonString();

@@ -1026,6 +1026,7 @@ namespace tools
 			mlForm.WorkDir = m_controller.WorkDir;
 			if (mlForm.ShowDialog() != DialogResult.OK)
 				return;
+			newMDIChild.ImageFile = mlForm.FileName;
 			newMDIChild.LoadImage(mlForm.FileName, mlForm.MapTop, mlForm.MapLeft, mlForm.MapRight, mlForm.MapBottom);
 													
 			newMDIChild.Text = mlForm.Title;
