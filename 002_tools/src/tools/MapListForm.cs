@@ -88,7 +88,6 @@ namespace tools
 			// dataGrid1
 			// 
 			this.dataGrid1.DataMember = "";
-			this.dataGrid1.DataSource = this.dtMapSource;
 			this.dataGrid1.Location = new System.Drawing.Point(8, 8);
 			this.dataGrid1.Name = "dataGrid1";
 			this.dataGrid1.ReadOnly = true;
@@ -143,6 +142,7 @@ namespace tools
 			{
 				System.Windows.Forms.MessageBox.Show("No map source, create a new one" +e2.ToString());
 			}
+			this.dataGrid1.DataSource = this.dtMapSource;
 		}
 
 		private void button_ok_Click(object sender, System.EventArgs e)
