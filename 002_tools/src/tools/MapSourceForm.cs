@@ -748,7 +748,6 @@ namespace tools
 			// 
 			this.dataGrid1.BackgroundColor = System.Drawing.SystemColors.ControlLightLight;
 			this.dataGrid1.DataMember = "";
-			this.dataGrid1.DataSource = this.dtMapSource;
 			this.dataGrid1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.dataGrid1.HeaderForeColor = System.Drawing.SystemColors.ControlText;
 			this.dataGrid1.Location = new System.Drawing.Point(0, 0);
@@ -948,6 +947,7 @@ namespace tools
 			{
 				System.Windows.Forms.MessageBox.Show("No map source, create a new one" +e2.ToString());
 			}
+			this.dataGrid1.DataSource = this.dtMapSource;
 			textBox_title.DataBindings.Add("Text", this.dtMapSource,"Title");
 			textBox_fileName.DataBindings.Add("Text", this.dtMapSource,"FileName");
 			textBox_top.DataBindings.Add("Text", this.dtMapSource, "TopLatitude");
