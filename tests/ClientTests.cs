@@ -14,8 +14,7 @@ public class ClientTests : IDisposable
 
     public void Dispose()
     {
-        Environment.CurrentDirectory = Path.GetTempPath();
-        Directory.Delete(dir, true);
+        Work.Remove(dir);
     }
 
     static void Send(string port, string text)

@@ -20,8 +20,7 @@ public class MapSourceTests : IDisposable
     public void Dispose()
     {
         form.Dispose();
-        Environment.CurrentDirectory = Path.GetTempPath();
-        Directory.Delete(dir, true);
+        Work.Remove(dir);
     }
 
     void Press(params string[] buttons)

@@ -25,8 +25,7 @@ public class ServerTests : IDisposable
         if (m.Channel != null)
             m.StopServer();
         m.Dispose();
-        Environment.CurrentDirectory = Path.GetTempPath();
-        Directory.Delete(dir, true);
+        Work.Remove(dir);
     }
 
     TrackeeManagerServant Manager()

@@ -22,8 +22,7 @@ public class ToolsTests : IDisposable
     public void Dispose()
     {
         m.Dispose();
-        Environment.CurrentDirectory = Path.GetTempPath();
-        Directory.Delete(dir, true);
+        Work.Remove(dir);
     }
 
     MapView View { get { return (MapView)m.ActiveMdiChild; } }
@@ -75,7 +74,7 @@ public class ToolsTests : IDisposable
     public void ImageFilesLoadAsRasterOrVectorAndZoom()
     {
         string png = Path.Combine(dir, "a.png");
-        Work.SaveImage(png, 300, 200, ImageFormat.Png);
+        Work.SaveImage(png, 300, 200, ImageFormat.Png, Color.White);
         View.LoadImage(png, 0, 0, 0, 0);
         Assert.Equal(new Size(300, 200), View.Image.Size);
         Menu("menuItemZoomIn");
@@ -134,7 +133,7 @@ public class ToolsTests : IDisposable
     public void MapSourceOpensWithItsBoundsAndTrackeesLandOnIt()
     {
         string png = Path.Combine(dir, "europe.png");
-        Work.SaveImage(png, 2000, 1250, ImageFormat.Png);
+        Work.SaveImage(png, 2000, 1250, ImageFormat.Png, Color.White);
         Work.MapSources(dir, "World", "w.gif", 90, -180, 180, -90, "Europe", png, 60, -10, 30, 35);
         Timer pick = Work.Choose(1);
         Menu("menuItemOpenImage");
@@ -162,12 +161,7 @@ public class ToolsTests : IDisposable
     public void PrintPreviewDrawsTheActiveView()
     {
         string png = Path.Combine(dir, "black.png");
-        using (Bitmap b = new Bitmap(100, 100))
-        {
-            using (Graphics g = Graphics.FromImage(b))
-                g.Clear(Color.Black);
-            b.Save(png, ImageFormat.Png);
-        }
+        Work.SaveImage(png, 100, 100, ImageFormat.Png, Color.Black);
         View.LoadImage(png, 0, 0, 0, 0);
         // Mono previews only with an installed printer: the page is drawn as the document's
         // PrintPage event draws it.

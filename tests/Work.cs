@@ -27,19 +27,25 @@ static class Work
     {
         string dir = Path.Combine(Path.GetTempPath(), "tools-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(dir, "profile"));
-        SaveImage(Path.Combine(dir, "earthEquidistant.gif"), 720, 360, ImageFormat.Gif);
+        SaveImage(Path.Combine(dir, "earthEquidistant.gif"), 720, 360, ImageFormat.Gif, Color.White);
         Environment.CurrentDirectory = dir;
         return dir;
     }
 
-    public static void SaveImage(string file, int width, int height, ImageFormat format)
+    public static void SaveImage(string file, int width, int height, ImageFormat format, Color color)
     {
         using (Bitmap b = new Bitmap(width, height))
         {
             using (Graphics g = Graphics.FromImage(b))
-                g.Clear(Color.White);
+                g.Clear(color);
             b.Save(file, format);
         }
+    }
+
+    public static void Remove(string dir)
+    {
+        Environment.CurrentDirectory = Path.GetTempPath();
+        Directory.Delete(dir, true);
     }
 
     public static T Get<T>(object o, string field)
