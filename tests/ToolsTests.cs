@@ -158,6 +158,34 @@ public class ToolsTests : IDisposable
     }
 
     [Fact]
+    public void MenuCopiesOfAMaximizedViewWork()
+    {
+        View.WindowState = FormWindowState.Maximized;
+        Application.DoEvents();
+        MenuItem zoomIn = null;
+        foreach (MenuItem top in View.MergedMenu.MenuItems)
+            foreach (MenuItem item in top.MenuItems)
+                if (item.Text == "Zoom In")
+                    zoomIn = item;
+        Assert.NotSame(Work.Get<MenuItem>(m, "menuItemZoomIn"), zoomIn);
+        zoomIn.PerformClick();
+        Assert.Equal(new Size(864, 432), View.Image.Size);
+    }
+
+    [Fact]
+    public void MapListOfNoMapSourceTakesTheFocus()
+    {
+        File.WriteAllText(Path.Combine(dir, "mapsource.xml"), "<NewDataSet />");
+        using (MapListForm f = new MapListForm())
+        {
+            f.WorkDir = dir;
+            f.Show();
+            Work.Get<DataGrid>(f, "dataGrid1").Focus();
+            Application.DoEvents();
+        }
+    }
+
+    [Fact]
     public void PrintPreviewDrawsTheActiveView()
     {
         string png = Path.Combine(dir, "black.png");

@@ -142,6 +142,8 @@ namespace tools
 			{
 				System.Windows.Forms.MessageBox.Show("No map source, create a new one" +e2.ToString());
 			}
+			// Mono: the grid edits a row that is not there when an empty list allows new rows.
+			this.dtMapSource.DefaultView.AllowNew = false;
 			this.dataGrid1.DataSource = this.dtMapSource;
 		}
 

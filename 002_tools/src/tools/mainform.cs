@@ -679,6 +679,10 @@ namespace tools
 
 		private void MenuItemHandler(object sender, System.EventArgs e)
 		{
+			// Mono: a maximized view's merged menu hands this handler copies of the items.
+			foreach (MenuItem top in this.Menu.MenuItems)
+				foreach (MenuItem item in top.MenuItems)
+					if (item.Text == ((MenuItem)sender).Text) sender = item;
             if (sender == menuItemNew) this.New();
 			else if (sender == menuItemOpen) this.Open();
             else if (sender == menuItemOpenImage) this.OpenImage();
@@ -945,7 +949,10 @@ namespace tools
 				PrintPreviewDialog dlg = new PrintPreviewDialog();
 				dlg.Document = this.printDoc;
 				dlg.Size = new System.Drawing.Size(600, 329);
+				// Mono: the dialog leaves its own controller in the document; put the old one back.
+				System.Drawing.Printing.PrintController controller = this.printDoc.PrintController;
 				dlg.ShowDialog();
+				this.printDoc.PrintController = controller;
 				
 			}
 			catch (Exception ex)
