@@ -56,13 +56,15 @@ int WriteFile(int h, const unsigned char *buffer, int count, int *written, void 
 
 int CloseHandle(int h) { return close(h) == 0; }
 
-/* Waits until data can be read, or the handle is closed, and reports EV_RXCHAR. */
+/* Waits until data can be read and reports EV_RXCHAR; fails on a closed or invalid handle. */
 int WaitCommEvent(int h, int *mask, void *overlapped)
 {
     struct pollfd p = { h, POLLIN, 0 };
     int r;
+    if (fcntl(h, F_GETFD) < 0)
+        return 0;
     while ((r = poll(&p, 1, 200)) == 0 || (r < 0 && errno == EINTR))
         ;
     *mask = EV_RXCHAR;
-    return r > 0 ? EV_RXCHAR : 0;
+    return r > 0 && !(p.revents & POLLNVAL) ? EV_RXCHAR : 0;
 }

@@ -86,5 +86,17 @@ public class ClientTests : IDisposable
         port.Write(new byte[] { 0x41, 0x42, 0x0d });
         port.Close();
         Assert.Equal(new byte[] { 0x41, 0x42, 0x0d }, File.ReadAllBytes(file));
+
+        // A wait on a port that is not open fails, and the monitor ends.
+        ClientForm form = new ClientForm();
+        form.m_stop = false;
+        Thread monitor = new Thread(() => new SerialPort().monitorSerialPort(form));
+        monitor.IsBackground = true;
+        monitor.Start();
+        Assert.True(monitor.Join(5000));
+        form.Dispose();
+
+        // The flag bits of the native DCB share one 32-bit word: 28 bytes in all.
+        Assert.Equal(28, System.Runtime.InteropServices.Marshal.SizeOf(typeof(SerialPort).GetNestedType("DCB", System.Reflection.BindingFlags.NonPublic)));
     }
 }

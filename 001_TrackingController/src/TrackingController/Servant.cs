@@ -99,9 +99,8 @@ public class TrackeeServant : System.MarshalByRefObject
     }
 
     /// <summary>
-    /// Traces go to &lt;WorkDir&gt;\profile\&lt;ID&gt;.dat, and each line has a timestamp. The
-    /// Position(pos) overload writes to &lt;current dir&gt;\&lt;ID&gt;.dat without a timestamp. The
-    /// directory must already exist, or AppendText throws.
+    /// Traces from both overloads go to &lt;WorkDir&gt;\profile\&lt;ID&gt;.dat, and each line has a
+    /// timestamp. The directory must already exist, or AppendText throws.
     /// </summary>
     public void setPosition(double lat, double lon)
     {
@@ -123,8 +122,10 @@ public class TrackeeServant : System.MarshalByRefObject
         Controller.CurrentTracker = this;
 
         // Save the trace in a file named "trackeeID.dat"
-        StreamWriter fileInput = File.AppendText(TraceFilePath(""));
-		fileInput.WriteLine(ID + "\t" + this.Position.Latitude + " " + this.Position.Longitude);
+        StreamWriter fileInput = File.AppendText(TraceFilePath(m_controller.WorkDir +
+            "\\profile\\"));
+		fileInput.WriteLine(ID + "\t" + System.DateTime.Now.ToString() + ": "
+			+ this.Position.Latitude + " " + this.Position.Longitude);
         fileInput.Close();
         Controller.update(); 
     }
@@ -178,18 +179,20 @@ public class TrackeeManagerServant : System.MarshalByRefObject
     }
 
     /// <summary>
-    /// Registers a new red subject under its own ID and returns that ID as the URI for clients. If
-    /// Marshal throws, for example on a duplicate URI, the subject has already been added to
-    /// Trackees, and null is returned.
+    /// Registers a new red subject under a new ID and returns that ID as the URI for clients. If
+    /// Marshal throws, for example on a duplicate URI, the subject is not added to Trackees, and
+    /// null is returned.
     /// </summary>
     public string  create(){
         try {
 
             TrackeeServant rcvr = new TrackeeServant(Color.Red, this.Controller);
-            this.Controller.Trackees.Add(rcvr);         
+            rcvr.ID = TrackeeServant.getTrackeeIndentity();
+            rcvr.Label = rcvr.ID;
             string key = rcvr.ID;
             System.Runtime.Remoting.ObjRef od = System.Runtime.Remoting.RemotingServices.Marshal(
                 rcvr,   key);
+            this.Controller.Trackees.Add(rcvr);         
 
             return key;
         }
@@ -200,20 +203,21 @@ public class TrackeeManagerServant : System.MarshalByRefObject
     }
 
     /// <summary>
-    /// If the ID is already marshalled, Marshal throws. The extra subject has been added to the
-    /// list by then and stays there.
+    /// If the ID is already marshalled, Marshal throws. No extra subject is added to the list, and
+    /// the error reaches the caller.
     /// </summary>
     public void create(string trackerID){
         try{
             TrackeeServant rcvr = new TrackeeServant(Color.Red, this.Controller);
             rcvr.ID = trackerID;
             rcvr.Label = trackerID;
-            this.Controller.Trackees.Add(rcvr);         
             System.Runtime.Remoting.ObjRef od = 
                 System.Runtime.Remoting.RemotingServices.Marshal(rcvr, trackerID);
+            this.Controller.Trackees.Add(rcvr);         
         }
         catch(Exception e){
             MessageBox.Show(e.ToString());
+            throw;
         }
     }
 

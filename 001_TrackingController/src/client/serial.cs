@@ -26,20 +26,8 @@ public delegate void MessageHandler(SerialPortEventArgs e);
         {
             public int DCBlength;
             public int BaudRate;
-            public int fBinary;
-            public int fParity;
-            public int fOutxCtsFlow;
-            public int fOutxDsrFlow;
-            public int fDtrControl;
-            public int fDsrSensitivity;
-            public int fTXContinueOnXoff;
-            public int fOutX;
-            public int fInX;
-            public int fErrorChar;
-            public int fNull;
-            public int fRtsControl;
-            public int fAbortOnError;
-            public int fDummy2;
+            // fBinary to fDummy2 are bit fields packed into one 32-bit word.
+            public int Flags;
             public UInt16 wReserved;
             public UInt16 XonLim;
             public UInt16 XoffLim;
@@ -257,8 +245,8 @@ public delegate void MessageHandler(SerialPortEventArgs e);
         }
 
 		/// <summary>
-		/// Blocks the calling thread until aParent.m_stop is seen after a receive event. With no
-		/// incoming data the stop flag is never checked.
+		/// Blocks the calling thread until aParent.m_stop is seen after a receive event, or until a
+		/// wait fails because the port is closed or its handle is invalid.
 		/// </summary>
 		public void monitorSerialPort(ClientForm aParent)
 		{
@@ -293,6 +281,8 @@ public delegate void MessageHandler(SerialPortEventArgs e);
 						break;
 					SetCommMask(hComm, EV_RXCHAR); 
 				}
+				else
+					break;
 			} 
 		}
 
