@@ -79,6 +79,36 @@ public class MapSourceTests : IDisposable
     }
 
     [Fact]
+    public void DeleteOkOnAnEmptyTableRemovesNothing()
+    {
+        Work.MapSources(dir);
+        using (MapSourceForm empty = new MapSourceForm())
+        {
+            empty.WorkDir = dir;
+            empty.Show();
+            Work.Click(empty, "button_delete");
+            Work.Click(empty, "button_ok");
+            Assert.Empty(Work.Get<DataTable>(empty, "dtMapSource").Rows);
+        }
+    }
+
+    [Fact]
+    public void CancelAndABoxThatIsNotANumberLeaveTheRowAsItWas()
+    {
+        Press("button_edit");
+        Work.Get<TextBox>(form, "textBox_top1").Text = "45";
+        Press("button_cancel", "button_edit");
+        Work.Get<TextBox>(form, "textBox_top2").Text = "six";
+        Timer dismiss = Work.DismissMessages();
+        Press("button_ok");
+        dismiss.Dispose();
+        Assert.Equal(1, Work.Dismissed);
+        Assert.True(Work.Get<Button>(form, "button_ok").Visible);
+        Press("button_cancel");
+        Assert.Equal(new[] { First, Second }, Saved());
+    }
+
+    [Fact]
     public void InsertTakesDegreesMinutesAndSeconds()
     {
         Press("button_insert");

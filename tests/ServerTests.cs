@@ -53,7 +53,16 @@ public class ServerTests : IDisposable
         Assert.NotEqual(first, second);
         Assert.Equal(second, Find(second).Label);
 
-        manager.setPosition(first, 45.5, -12.25);
+        // A remote call that touched the view from its remoting thread would fail here.
+        Control.CheckForIllegalCrossThreadCalls = true;
+        try
+        {
+            manager.setPosition(first, 45.5, -12.25);
+        }
+        finally
+        {
+            Control.CheckForIllegalCrossThreadCalls = false;
+        }
         Assert.Equal(45.5, Find(first).Position.Latitude);
         Assert.Same(Find(first), m.Controller.CurrentTracker);
         Assert.Contains(": 45.5 -12.25", File.ReadAllText(Path.Combine(dir, "profile", first + ".dat")));
@@ -74,7 +83,7 @@ public class ServerTests : IDisposable
         string id = Manager().create();
         TrackeeServant remote = (TrackeeServant)Activator.GetObject(typeof(TrackeeServant), url + id);
         remote.setPosition(new Position(10.1, 20));
-        Assert.Equal(id + "\t10.1 20", File.ReadAllText(Path.Combine(dir, id + ".dat")).Trim());
+        Assert.EndsWith(": 10.1 20", File.ReadAllText(Path.Combine(dir, "profile", id + ".dat")).Trim());
         remote.setPosition(-33, 151);
         Assert.Equal(-33, Find(id).Position.Latitude);
         remote.delete();
@@ -89,6 +98,14 @@ public class ServerTests : IDisposable
     {
         Work.Get<MenuItem>(m, "menuItemConnect").PerformClick();
         connectForm form = Work.Open<connectForm>();
+        int port = m.Controller.Port;
+        Work.Get<TextBox>(form, "portTextBox").Text = "port";
+        Timer dismiss = Work.DismissMessages();
+        Work.Click(form, "okbutton");
+        dismiss.Dispose();
+        Assert.Equal(1, Work.Dismissed);
+        Assert.True(form.Visible);
+        Assert.Equal(port, m.Controller.Port);
         Work.Get<CheckBox>(form, "httpCheckBox").Checked = true;
         Assert.Equal("80", Work.Get<TextBox>(form, "portTextBox").Text);
         Work.Get<TextBox>(form, "portTextBox").Text = "" + Work.FreePort();
@@ -112,6 +129,7 @@ public class ServerTests : IDisposable
         Assert.Equal(t.ID, Work.Get<TextBox>(form, "textId").Text);
         Work.Get<TextBox>(form, "textLabel").Text = "Bus 7";
         Work.Click(form, "button4");
+        Assert.Equal(DialogResult.None, form.DialogResult);
         Assert.Equal("Bus 7", t.Label);
         Assert.Equal(Color.Red, t.Color);
         form.Dispose();

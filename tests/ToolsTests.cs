@@ -58,6 +58,23 @@ public class ToolsTests : IDisposable
     }
 
     [Fact]
+    public void AMissingWorldMapIsShownOnceAndLeavesTheViewEmpty()
+    {
+        File.Delete(Path.Combine(dir, "earthEquidistant.gif"));
+        Timer dismiss = Work.DismissMessages();
+        Menu("menuItemNew");
+        for (int i = 0; i < 20; i++)
+        {
+            View.Refresh();
+            Application.DoEvents();
+        }
+        Menu("menuItemZoomIn");
+        dismiss.Dispose();
+        Assert.Equal(1, Work.Dismissed);
+        Assert.Null(View.Image);
+    }
+
+    [Fact]
     public void NewViewAndTileAndCloseView()
     {
         Menu("menuItemNew");

@@ -96,6 +96,28 @@ static class Work
         File.WriteAllText(Path.Combine(dir, "mapsource.xml"), xml + "</NewDataSet>");
     }
 
+    // Presses OK on each message box that the program shows next, as a user would, and counts them.
+    public static int Dismissed;
+
+    public static Timer DismissMessages()
+    {
+        Dismissed = 0;
+        Timer timer = new Timer();
+        timer.Interval = 50;
+        timer.Tick += delegate
+        {
+            foreach (Form f in Application.OpenForms)
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    Dismissed++;
+                    f.Close();
+                    return;
+                }
+        };
+        timer.Start();
+        return timer;
+    }
+
     // Picks a row in the MapListForm that the program opens next, as a user would, and presses OK.
     public static Timer Choose(int row)
     {

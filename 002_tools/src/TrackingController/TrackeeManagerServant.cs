@@ -43,9 +43,9 @@ namespace TrackingController
 				tracker = new TrackeeServant(Color.Red,Controller);
 				tracker.ID = TrackeeServant.getTrackeeIndentity();
 				tracker.Label = tracker.ID;
-				Controller.Trackees.Add(tracker);
 				trackerID = tracker.ID;
 				ObjRef or = RemotingServices.Marshal(tracker,trackerID);				
+				Controller.Trackees.Add(tracker);
 				return trackerID;
 			}
 			catch(Exception e)
@@ -62,12 +62,13 @@ namespace TrackingController
 				TrackeeServant tracker = new TrackeeServant(Color.Red,Controller);
 				tracker.ID = trackerID;
 				tracker.Label = trackerID;
-				Controller.Trackees.Add(tracker);
 				ObjRef or = RemotingServices.Marshal(tracker,trackerID);
+				Controller.Trackees.Add(tracker);
 			}
 			catch(Exception e)
 			{
 				MessageBox.Show(e.ToString());
+				throw;
 			}
 		}
 

@@ -107,8 +107,8 @@ namespace TrackingController
 			Position = pos;
 
 			Controller.CurrentTracker = this;
-			StreamWriter sw = File.AppendText(LogFilePath(""));
-			sw.WriteLine(ID + "\t" + Position.Latitude + " " + Position.Longitude);
+			StreamWriter sw = File.AppendText(LogFilePath(Path.Combine(m_controller.WorkDir, "profile" + Path.DirectorySeparatorChar)));
+			sw.WriteLine(ID + "\t" + DateTime.Now.ToString() + ": " + Position.Latitude + " " + Position.Longitude);
 			sw.Close();
 
 			Controller.update();

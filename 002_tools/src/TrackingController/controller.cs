@@ -19,7 +19,8 @@ namespace TrackingController
 		public Controller()
 		{
 			m_views = new ArrayList();
-			m_trackees = new ArrayList();
+			// Remote calls add and remove trackees on remoting threads while views paint them.
+			m_trackees = ArrayList.Synchronized(new ArrayList());
 
 			m_port = 4000;
 			m_channelType = "TCP";
@@ -104,7 +105,11 @@ namespace TrackingController
 			for (int icount = 0; icount < Views.Count; ++icount)
 			{
 				System.Windows.Forms.Form fo = (System.Windows.Forms.Form)Views[icount];
-				fo.Refresh();
+				// A remote call refreshes the view on the thread that owns it.
+				if (fo.InvokeRequired)
+					fo.BeginInvoke(new System.Windows.Forms.MethodInvoker(fo.Refresh));
+				else
+					fo.Refresh();
 			}
 		}
 	}

@@ -37,6 +37,8 @@ namespace tools
 		public void addPoint(MapPointEntry aPoint)
 		{
 			m_pen.Color = aPoint.Color;
+			if(m_brush != null)
+				m_brush.Dispose();
 			if(aPoint.IsNormalLine == true)
 				m_brush = null; 
 			else

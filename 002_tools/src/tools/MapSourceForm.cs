@@ -970,11 +970,11 @@ namespace tools
 		private void button_colse_Click(object sender, System.EventArgs e)
 		{
 			// Saving happens only through this button. Closing the window any other way does not
-			// write the file.
-			MapSourceForm_Closed();
-			Close();
+			// write the file. If saving fails, the form stays open with its changes.
+			if(MapSourceForm_Closed())
+				Close();
 		}
-		private void MapSourceForm_Closed()
+		private bool MapSourceForm_Closed()
 		{
 			try
 			{
@@ -985,7 +985,9 @@ namespace tools
 			catch(Exception e)
 			{
 				System.Windows.Forms.MessageBox.Show(e.ToString());
+				return false;
 			}
+			return true;
 		}
 
 		private void button_pre_Click(object sender, System.EventArgs e)
@@ -1032,13 +1034,32 @@ namespace tools
 
 		private void button_ok_Click(object sender, System.EventArgs e)
 		{
+			// A degree, minute or second box that does not hold a number is rejected, and entry
+			// mode stays on.
+			double number;
+			foreach(GroupBox box in new GroupBox[]{this.groupBox2, this.groupBox3, this.groupBox4, this.groupBox5})
+				foreach(Control c in box.Controls)
+					if(c is TextBox && c.Text != "" && !Double.TryParse(c.Text, out number))
+					{
+						System.Windows.Forms.MessageBox.Show("Degrees, minutes and seconds must be numbers.");
+						return;
+					}
 			isEnabled(false);
-			if(status == "delete")
+			// With an empty table the position is -1, and there is no row to remove.
+			if(status == "delete" && this.cmMapSource.Position >= 0)
 				dtMapSource.Rows.RemoveAt(this.cmMapSource.Position);
 		}
 
 		private void button_cancel_Click(object sender, System.EventArgs e)
 		{
+			// Cancel keeps the row as it was: the edits bound to the row are cancelled, and the
+			// boxes are emptied under a status that has leaving entry mode write nothing.
+			this.cmMapSource.CancelCurrentEdit();
+			foreach(GroupBox box in new GroupBox[]{this.groupBox2, this.groupBox3, this.groupBox4, this.groupBox5})
+				foreach(Control c in box.Controls)
+					if(c is TextBox)
+						c.Text = "";
+			status = "cancel";
 			isEnabled(false);
 		}
 		/// <summary>

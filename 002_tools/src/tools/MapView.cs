@@ -56,7 +56,8 @@ namespace tools
 				{
 					m_vectorMap=null;
 					if(m_background!=null)
-						m_background=null;
+						m_background.Dispose();
+					m_background=null;
 					m_background=Image.FromFile(imagefile);
 				}
 				this.AutoScroll=true;
@@ -76,7 +77,7 @@ namespace tools
 		public void LoadImage(String imagefile,double top,double left,double right,double bottom)
 		{
 			this.LoadImage(imagefile);
-			if(m_vectorMap==null)
+			if(m_vectorMap==null && m_background!=null)
 			{
 				if(right-left>0 && top-bottom>0)
 				{
@@ -151,15 +152,21 @@ namespace tools
 			Graphics g=e.Graphics;
 			
 			
-			if(m_background==null)
+			string worldFile=System.IO.Path.Combine(Controller.WorkDir,"earthEquidistant.gif");
+			if(m_background==null && m_imageFile!=worldFile)
 			{
 				// A missing background is replaced lazily at paint time with the equidistant world
-				// map in the controller's work directory.
-				m_imageFile=System.IO.Path.Combine(Controller.WorkDir,"earthEquidistant.gif");
+				// map in the controller's work directory. If that cannot be read either, the error
+				// is shown once and the view stays empty.
+				m_imageFile=worldFile;
 				this.LoadImage(m_imageFile,90,-180,180,-90);
 			}
+			if(m_background==null)
+				return;
 			g.DrawImage(m_background,this.AutoScrollPosition.X,this.AutoScrollPosition.Y,m_background.Width,m_background.Height);
 			TrackeeServant t=null;
+			// Remote calls add and remove trackees while this loop runs.
+			lock(Controller.Trackees.SyncRoot)
 			for(int i=0;i<Controller.Trackees.Count;i++)
 				if (Controller.Trackees[i]!=null)
 				{
@@ -171,8 +178,11 @@ namespace tools
 						// aligned with it after zooming.
 						Point p=t.Position.ToPoint(m_currentZoom*m_scaleX,m_currentZoom*m_scaleY,m_latOffset,m_lonOffset);
 						p.Offset(this.AutoScrollPosition.X,this.AutoScrollPosition.Y);
+						SolidBrush b2=new SolidBrush(t.LabelColor);
 						g.FillEllipse(b1,p.X,p.Y,6,6);
-						g.DrawString(t.Label,t.Font,new SolidBrush(t.LabelColor),p.X+5,p.Y+5);
+						g.DrawString(t.Label,t.Font,b2,p.X+5,p.Y+5);
+						b1.Dispose();
+						b2.Dispose();
 					}
 				}
 			
@@ -208,12 +218,14 @@ namespace tools
 				m_lonOffset=m_capturePos.Longitude-(m_vectorMap.m_right-m_vectorMap.m_left)/(2*m_currentZoom);
 				this.setBackground();
 			}
-			else
+			else if(m_background!=null)
 			{
 				m_currentZoom/=1.2;
 				// Raster zoom resamples the current bitmap instead of reloading it, so repeated
 				// zooms lose detail; ZoomHome reloads the file to undo this.
+				Image old=m_background;
 				m_background=new Bitmap(m_background,(int)(m_background.Width/1.2),(int)(m_background.Height/1.2));
+				old.Dispose();
 				this.AutoScrollMinSize = m_background.Size;
 			}
 			Invalidate();
@@ -228,10 +240,12 @@ namespace tools
 				m_lonOffset=m_capturePos.Longitude-(m_vectorMap.m_right-m_vectorMap.m_left)/(2*m_currentZoom);
 				this.setBackground();
 			}
-			else
+			else if(m_background!=null)
 			{
 			m_currentZoom*=1.2;
+			Image old=m_background;
 			m_background=new Bitmap(m_background,(int)(m_background.Width*1.2),(int)(m_background.Height*1.2));
+			old.Dispose();
 			this.AutoScrollMinSize = m_background.Size;
 			}
 			Invalidate();
@@ -296,7 +310,11 @@ namespace tools
 	
 			// A zero extent would divide by zero in the scale below, so no bitmap is drawn.
 			if(m_vectorMap.m_right==m_vectorMap.m_left || m_vectorMap.m_top==m_vectorMap.m_bottom)
+			{
+				graph.Dispose();
+				map.Dispose();
 				return null;
+			}
 		
 			if(m_resetDrawOffset)
 			{
@@ -378,24 +396,28 @@ namespace tools
 								{
                             if((l1.m_mag>nMag || l1.m_mag==0))
 							{
+								SolidBrush b=new SolidBrush(l1.m_color);
 								if(l1.isSymbol)
 								{
-									graph.FillEllipse(new SolidBrush(Color.Red),p.X,p.Y,6,6);
+									graph.FillEllipse(Brushes.Red,p.X,p.Y,6,6);
 									// The text is roughly centred under the symbol, assuming about
 									// 6 pixels per character.
 									int x=p.X-(l1.m_text.Length*6)/2;
 									int y=p.Y+5;
-									graph.DrawString(l1.m_text,fnt,new SolidBrush(l1.m_color),x,y);
+									graph.DrawString(l1.m_text,fnt,b,x,y);
 								}
 								else
-									graph.DrawString(l1.m_text,fnt,new SolidBrush(l1.m_color),
+									graph.DrawString(l1.m_text,fnt,b,
 										p.X,p.Y);
+								b.Dispose();
 							}
 							}
 					
 					}
 				}
+				fnt.Dispose();
 			}
+			graph.Dispose();
 			return map;
 		}
 		
@@ -424,7 +446,10 @@ namespace tools
 		{
 			if(m_vectorMap==null)
 				return;
+			Image old=m_background;
 			m_background=vectorToBitmap();
+			if(old!=null)
+				old.Dispose();
 		}
 		private void MapView_Load(object sender, System.EventArgs e)
 		{

@@ -247,13 +247,24 @@ namespace tools
 
 		private void okbutton_Click(object sender, System.EventArgs e)
 		{
+			int port;
+			try
+			{
+				port = Convert.ToInt32(portTextBox.Text);
+			}
+			catch(Exception)
+			{
+				// A port that is not a number is rejected, and the dialog stays open.
+				MessageBox.Show("The port must be a number.");
+				return;
+			}
 			if(httpCheckBox.Checked == true)
 
 				Controller.ChannelType = "HTTP";
 			else
 				Controller.ChannelType = "TCP";
 
-			Controller.Port = Convert.ToInt32(portTextBox.Text);
+			Controller.Port = port;
 			
 			Hide();
 		}

@@ -154,7 +154,7 @@ namespace tools
 			// button4
 			// 
 			this.button4.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.button4.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.button4.DialogResult = System.Windows.Forms.DialogResult.None;
 			this.button4.Location = new System.Drawing.Point(8, 184);
 			this.button4.Name = "button4";
 			this.button4.TabIndex = 20;
