@@ -81,15 +81,8 @@ public class MapSourceTests : IDisposable
     [Fact]
     public void DeleteOkOnAnEmptyTableRemovesNothing()
     {
-        Work.MapSources(dir);
-        using (MapSourceForm empty = new MapSourceForm())
-        {
-            empty.WorkDir = dir;
-            empty.Show();
-            Work.Click(empty, "button_delete");
-            Work.Click(empty, "button_ok");
-            Assert.Empty(Work.Get<DataTable>(empty, "dtMapSource").Rows);
-        }
+        Press("button_delete", "button_ok", "button_delete", "button_ok", "button_delete", "button_ok");
+        Assert.Empty(Work.Get<DataTable>(form, "dtMapSource").Rows);
     }
 
     [Fact]

@@ -1155,7 +1155,9 @@ namespace tools
 				this.textBox_bottom2.Text ="";
 				this.textBox_bottom3.Text ="";
 			}
-			else
+			// With no row left, a bound box can still show the last row's text; there is nothing
+			// to split.
+			else if(this.cmMapSource.Position >= 0)
 			{
 				if(this.textBox_top.Text !="")
 				{
