@@ -10,6 +10,8 @@
 #define EV_RXCHAR 1
 
 static int read_timeout = 500;
+/* The handle CloseHandle closed last: a wait on it fails, even once open() reuses the number. */
+static volatile int closed_handle = -1;
 
 int CreateFile(const char *name, unsigned access, int share, int security, int disposition,
                int flags, int templ)
@@ -17,6 +19,8 @@ int CreateFile(const char *name, unsigned access, int share, int security, int d
     int fd = open(name, O_RDWR | O_NOCTTY | O_NONBLOCK);
     if (fd >= 0)
         fcntl(fd, F_SETFL, 0);
+    if (fd == closed_handle)
+        closed_handle = -1;
     return fd;
 }
 
@@ -54,7 +58,11 @@ int WriteFile(int h, const unsigned char *buffer, int count, int *written, void 
     return n >= 0;
 }
 
-int CloseHandle(int h) { return close(h) == 0; }
+int CloseHandle(int h)
+{
+    closed_handle = h;
+    return close(h) == 0;
+}
 
 /* Waits until data can be read and reports EV_RXCHAR; fails on a closed or invalid handle. */
 int WaitCommEvent(int h, int *mask, void *overlapped)
@@ -63,8 +71,8 @@ int WaitCommEvent(int h, int *mask, void *overlapped)
     int r;
     if (fcntl(h, F_GETFD) < 0)
         return 0;
-    while ((r = poll(&p, 1, 200)) == 0 || (r < 0 && errno == EINTR))
+    while (((r = poll(&p, 1, 200)) == 0 || (r < 0 && errno == EINTR)) && h != closed_handle)
         ;
     *mask = EV_RXCHAR;
-    return r > 0 && !(p.revents & POLLNVAL) ? EV_RXCHAR : 0;
+    return r > 0 && !(p.revents & POLLNVAL) && h != closed_handle ? EV_RXCHAR : 0;
 }

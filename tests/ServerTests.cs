@@ -90,7 +90,18 @@ public class ServerTests : IDisposable
         Assert.Null(Find(id));
 
         Assert.True(m.StopServer());
-        Assert.ThrowsAny<Exception>(() => Manager().create());
+        // Mono's TCP client channel throws here, or answers null on a connection that the stopped
+        // server has closed.
+        string after = null;
+        try
+        {
+            after = Manager().create();
+        }
+        catch (Exception)
+        {
+        }
+        Assert.Null(after);
+        Assert.Empty(m.Controller.Trackees);
     }
 
     [Fact]
