@@ -99,8 +99,9 @@ public class TrackeeServant : System.MarshalByRefObject
     }
 
     /// <summary>
-    /// Traces from both overloads go to &lt;WorkDir&gt;\profile\&lt;ID&gt;.dat, and each line has a
-    /// timestamp. The directory must already exist, or AppendText throws.
+    /// Traces go to &lt;WorkDir&gt;\profile\&lt;ID&gt;.dat, and each line has a timestamp; the
+    /// Position(pos) overload traces the same way. The directory must already exist, or AppendText
+    /// throws.
     /// </summary>
     public void setPosition(double lat, double lon)
     {
@@ -118,16 +119,7 @@ public class TrackeeServant : System.MarshalByRefObject
 
 	public void setPosition(Position pos)
     {
-        Position = pos;
-        Controller.CurrentTracker = this;
-
-        // Save the trace in a file named "trackeeID.dat"
-        StreamWriter fileInput = File.AppendText(TraceFilePath(m_controller.WorkDir +
-            "\\profile\\"));
-		fileInput.WriteLine(ID + "\t" + System.DateTime.Now.ToString() + ": "
-			+ this.Position.Latitude + " " + this.Position.Longitude);
-        fileInput.Close();
-        Controller.update(); 
+        setPosition(pos.Latitude, pos.Longitude);
     }
     /// <summary>
     /// The ID arrives from remote callers and becomes a file name. Resolving the full path and

@@ -104,14 +104,7 @@ namespace TrackingController
 
 		public void setPosition(Position pos)
 		{
-			Position = pos;
-
-			Controller.CurrentTracker = this;
-			StreamWriter sw = File.AppendText(LogFilePath(Path.Combine(m_controller.WorkDir, "profile" + Path.DirectorySeparatorChar)));
-			sw.WriteLine(ID + "\t" + DateTime.Now.ToString() + ": " + Position.Latitude + " " + Position.Longitude);
-			sw.Close();
-
-			Controller.update();
+			setPosition(pos.Latitude, pos.Longitude);
 		}
 
 		private string LogFilePath(string baseDir)
