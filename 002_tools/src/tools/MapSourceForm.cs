@@ -1037,13 +1037,12 @@ namespace tools
 			// A degree, minute or second box that does not hold a number is rejected, and entry
 			// mode stays on.
 			double number;
-			foreach(GroupBox box in new GroupBox[]{this.groupBox2, this.groupBox3, this.groupBox4, this.groupBox5})
-				foreach(Control c in box.Controls)
-					if(c is TextBox && c.Text != "" && !Double.TryParse(c.Text, out number))
-					{
-						System.Windows.Forms.MessageBox.Show("Degrees, minutes and seconds must be numbers.");
-						return;
-					}
+			foreach(TextBox c in DegreeBoxes())
+				if(c.Text != "" && !Double.TryParse(c.Text, out number))
+				{
+					System.Windows.Forms.MessageBox.Show("Degrees, minutes and seconds must be numbers.");
+					return;
+				}
 			isEnabled(false);
 			// With an empty table the position is -1, and there is no row to remove.
 			if(status == "delete" && this.cmMapSource.Position >= 0)
@@ -1055,12 +1054,23 @@ namespace tools
 			// Cancel keeps the row as it was: the edits bound to the row are cancelled, and the
 			// boxes are emptied under a status that has leaving entry mode write nothing.
 			this.cmMapSource.CancelCurrentEdit();
+			foreach(TextBox c in DegreeBoxes())
+				c.Text = "";
+			status = "cancel";
+			isEnabled(false);
+		}
+
+		/// <summary>
+		/// The degree, minute and second boxes of the four edges.
+		/// </summary>
+		private System.Collections.ArrayList DegreeBoxes()
+		{
+			System.Collections.ArrayList boxes = new System.Collections.ArrayList();
 			foreach(GroupBox box in new GroupBox[]{this.groupBox2, this.groupBox3, this.groupBox4, this.groupBox5})
 				foreach(Control c in box.Controls)
 					if(c is TextBox)
-						c.Text = "";
-			status = "cancel";
-			isEnabled(false);
+						boxes.Add(c);
+			return boxes;
 		}
 		/// <summary>
 		/// Switches between browse mode (Enable false) and entry mode (Enable true). Leaving entry
