@@ -74,5 +74,5 @@ int WaitCommEvent(int h, int *mask, void *overlapped)
     while (((r = poll(&p, 1, 200)) == 0 || (r < 0 && errno == EINTR)) && h != closed_handle)
         ;
     *mask = EV_RXCHAR;
-    return r > 0 && !(p.revents & POLLNVAL) && h != closed_handle ? EV_RXCHAR : 0;
+    return r > 0 && h != closed_handle ? EV_RXCHAR : 0;
 }
