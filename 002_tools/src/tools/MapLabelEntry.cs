@@ -10,7 +10,7 @@ namespace tools
 	{
 		public MapLabelEntry(byte[] aVector)
 		{
-			int alig;
+			int colorIndex;
 			// 0x24 at byte 12 marks a symbol: the text moves to bytes 15-43 and the colour index
 			// is fixed at 9.
 			if(aVector[12] == 0x24)
@@ -18,7 +18,7 @@ namespace tools
 
 				isSymbol = true;
 
-				alig = 9;
+				colorIndex = 9;
 				char[] buffer = new char[29];
 				for(int i=0; i<29; i++)
 				{
@@ -35,7 +35,7 @@ namespace tools
 			}
 			else
 			{
-				alig = aVector[0] & 0x7f;
+				colorIndex = aVector[0] & 0x7f;
 
 				char[] buffer = new char[32];
 				for(int i=0; i<32; i++)
@@ -53,11 +53,11 @@ namespace tools
 			// Big-endian 16-bit value from bytes 10-11.
 			m_mag = aVector[10] * 256 + aVector[11];
 
-			m_color = TrackingController.MyColor.color(alig);
+			m_color = TrackingController.MyColor.color(colorIndex);
 			m_alig = aVector[1];
-			double latitude = ((aVector[2] * 0x1000000 + aVector[3] * 0x10000 + aVector[4] * 0x100 + aVector[5] - 6480000.0)/36000.0);
-			double longitude = (3240000.0 - (aVector[6] * 0x1000000 + aVector[7] * 0x10000 + aVector[8] * 0x100 + aVector[9]))/36000.0;
-			m_location = new TrackingController.Position(longitude, latitude);
+			double longitude = ((aVector[2] * 0x1000000 + aVector[3] * 0x10000 + aVector[4] * 0x100 + aVector[5] - 6480000.0)/36000.0);
+			double latitude = (3240000.0 - (aVector[6] * 0x1000000 + aVector[7] * 0x10000 + aVector[8] * 0x100 + aVector[9]))/36000.0;
+			m_location = new TrackingController.Position(latitude, longitude);
 		}
 
 		public Color m_color;

@@ -12,29 +12,29 @@ namespace tools
 		{
 			m_isNormalLine = false;
 
-			int	BrushThickness = aVector[1];
+			int	fillCode = aVector[1];
 
 			// A zero fill code means an outline with no brush.
-			if(BrushThickness == 0)
+			if(fillCode == 0)
 			{
 				m_isNormalLine = true;
 			}
 			else
 			{
 				// Fill codes outside 0x80-0x8f fall back to 0x80.
-				if((BrushThickness < 0x80) || (BrushThickness > 0x8f))
+				if((fillCode < 0x80) || (fillCode > 0x8f))
 				{
-					BrushThickness = 0x80;
+					fillCode = 0x80;
 				}
 
-				m_brushColor = TrackingController.MyColor.color(BrushThickness);
+				m_brushColor = TrackingController.MyColor.color(fillCode);
 			}
 			// Coordinates are in 1/36000 degree, offset by 6480000 and 3240000; e.g. raw 6516000
 			// gives (6516000-6480000)/36000 = 1.0. Longitude takes its sign from the opposite
 			// subtraction to latitude.
-			double latitude = ((aVector[2] * 0x1000000 + aVector[3] * 0x10000 + aVector[4] * 0x100 + aVector[5] - 6480000.0)/36000.0);
-			double longitude = (3240000.0 - (aVector[6] * 0x1000000 + aVector[7] * 0x10000 + aVector[8] * 0x100 + aVector[9]))/36000.0;
-			m_location = new TrackingController.Position(longitude, latitude);
+			double longitude = ((aVector[2] * 0x1000000 + aVector[3] * 0x10000 + aVector[4] * 0x100 + aVector[5] - 6480000.0)/36000.0);
+			double latitude = (3240000.0 - (aVector[6] * 0x1000000 + aVector[7] * 0x10000 + aVector[8] * 0x100 + aVector[9]))/36000.0;
+			m_location = new TrackingController.Position(latitude, longitude);
 			m_color = TrackingController.MyColor.color(aVector[0]);
 		}
 		public bool IsNormalLine
