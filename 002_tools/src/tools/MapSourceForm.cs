@@ -971,10 +971,10 @@ namespace tools
 		{
 			// Saving happens only through this button. Closing the window any other way does not
 			// write the file. If saving fails, the form stays open with its changes.
-			if(MapSourceForm_Closed())
+			if(SaveMapSource())
 				Close();
 		}
-		private bool MapSourceForm_Closed()
+		private bool SaveMapSource()
 		{
 			try
 			{
