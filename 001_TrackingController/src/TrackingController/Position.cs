@@ -125,9 +125,8 @@ namespace TrackingController
                 lon = Convert.ToDouble(lonStr.Substring(0, 3)) + 
                     Convert.ToDouble(lonStr.Substring(3, 5))/60;
             }
-            catch(Exception excp)
+            catch(Exception)
             {
-                string str = excp.ToString();
                 return null;
             }
             // The range check runs before the sign is applied, so only the unsigned magnitude is

@@ -158,8 +158,7 @@ public class TrackeeManagerServant : System.MarshalByRefObject
     /// </summary>
     public override Object InitializeLifetimeService()
      {		
-        System.Runtime.Remoting.Lifetime.ILease lease = (System.Runtime.Remoting.Lifetime.ILease)
-                base.InitializeLifetimeService();
+        base.InitializeLifetimeService();
         return null;
     }
 	
@@ -182,8 +181,7 @@ public class TrackeeManagerServant : System.MarshalByRefObject
             rcvr.ID = TrackeeServant.getTrackeeIndentity();
             rcvr.Label = rcvr.ID;
             string key = rcvr.ID;
-            System.Runtime.Remoting.ObjRef od = System.Runtime.Remoting.RemotingServices.Marshal(
-                rcvr,   key);
+            System.Runtime.Remoting.RemotingServices.Marshal(rcvr, key);
             this.Controller.Trackees.Add(rcvr);         
 
             return key;
@@ -203,8 +201,7 @@ public class TrackeeManagerServant : System.MarshalByRefObject
             TrackeeServant rcvr = new TrackeeServant(Color.Red, this.Controller);
             rcvr.ID = trackerID;
             rcvr.Label = trackerID;
-            System.Runtime.Remoting.ObjRef od = 
-                System.Runtime.Remoting.RemotingServices.Marshal(rcvr, trackerID);
+            System.Runtime.Remoting.RemotingServices.Marshal(rcvr, trackerID);
             this.Controller.Trackees.Add(rcvr);         
         }
         catch(Exception e){

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;   //for MessageBox.Show
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Lifetime;
 
 namespace TrackingController
 {
@@ -13,7 +12,7 @@ namespace TrackingController
 
 		public override object InitializeLifetimeService()
 		{
-			ILease lease = (ILease)base.InitializeLifetimeService();
+			base.InitializeLifetimeService();
 			return null;
 		}
 
@@ -44,7 +43,7 @@ namespace TrackingController
 				tracker.ID = TrackeeServant.getTrackeeIndentity();
 				tracker.Label = tracker.ID;
 				trackerID = tracker.ID;
-				ObjRef or = RemotingServices.Marshal(tracker,trackerID);				
+				RemotingServices.Marshal(tracker,trackerID);				
 				Controller.Trackees.Add(tracker);
 				return trackerID;
 			}
@@ -62,7 +61,7 @@ namespace TrackingController
 				TrackeeServant tracker = new TrackeeServant(Color.Red,Controller);
 				tracker.ID = trackerID;
 				tracker.Label = trackerID;
-				ObjRef or = RemotingServices.Marshal(tracker,trackerID);
+				RemotingServices.Marshal(tracker,trackerID);
 				Controller.Trackees.Add(tracker);
 			}
 			catch(Exception e)

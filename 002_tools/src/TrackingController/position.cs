@@ -143,9 +143,8 @@ namespace TrackingController
 				lat = Convert.ToDouble(latStr.Substring(0,2)) + Convert.ToDouble(latStr.Substring(2,5))/60;
 				lon = Convert.ToDouble(lonStr.Substring(0,3)) + Convert.ToDouble(lonStr.Substring(3,5))/60;
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				string a = e.ToString();
 				return null;
 			}
 
