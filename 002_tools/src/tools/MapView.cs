@@ -288,8 +288,8 @@ namespace tools
 					if(e.Y>this.ClientRectangle.Top)
 						if(e.Y<this.ClientRectangle.Bottom)
 						{
-							double lat=m_latOffset-(double)((e.Y-this.AutoScrollPosition.Y)/(m_currentZoom*m_scaleY));
-							double lon=m_lonOffset+(double)((e.X-this.AutoScrollPosition.X)/(m_currentZoom*m_scaleX));
+							double lat=m_latOffset-(e.Y-this.AutoScrollPosition.Y)/(m_currentZoom*m_scaleY);
+							double lon=m_lonOffset+(e.X-this.AutoScrollPosition.X)/(m_currentZoom*m_scaleX);
 							m_capturePos=new Position(lat,lon);
 							((mainform)this.MdiParent).statusBarPanel3.Text="Capture Position "+m_capturePos.LatString();
 							((mainform)this.MdiParent).statusBarPanel4.Text="Capture Position "+m_capturePos.LonString();
@@ -318,8 +318,8 @@ namespace tools
 		
 			if(m_resetDrawOffset)
 			{
-				double scalex=((double)this.ClientSize.Width)/(m_vectorMap.m_right-m_vectorMap.m_left);
-				double scaley=((double)this.ClientSize.Height)/(m_vectorMap.m_bottom-m_vectorMap.m_top);
+				double scalex=this.ClientSize.Width/(m_vectorMap.m_right-m_vectorMap.m_left);
+				double scaley=this.ClientSize.Height/(m_vectorMap.m_bottom-m_vectorMap.m_top);
 				// The smaller absolute scale is used on both axes so the whole map fits the client
 				// area without distortion. Example: 600x300 pixels over 360x180 degrees gives
 				// 1.667 on both axes.

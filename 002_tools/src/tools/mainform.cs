@@ -1090,7 +1090,7 @@ namespace tools
 				MapView mapView =  (MapView) this.ActiveMdiChild;
 				if (mapView != null )
 				{
-					float clientProportion = (float)mapView.ClientSize.Height/(float)mapView.ClientSize.Width;
+					float clientProportion = (float)mapView.ClientSize.Height/mapView.ClientSize.Width;
 					ev.Graphics.DrawImage(mapView.Image, 0, 0, 
                         ev.PageBounds.Width, ev.PageBounds.Width*clientProportion);
 				}
