@@ -1181,12 +1181,13 @@ namespace tools
 					else
 						this.radioButton2.Checked = true;
 					top = Math.Abs(top);
-					// Degrees, minutes and seconds come from one rounded count of seconds, so a
-					// stored 10.1 opens as 10 6' 0" and is stored back unchanged.
-					int s = (int)(top*3600+0.5);
-					int d1 = s/3600;
-					int d2 = s/60%60;
-					int d3 = s%60;
+					// Position splits the value into degrees, minutes and seconds from one
+					// rounded count of seconds, so a stored 10.1 opens as 10 6' 0" and is
+					// stored back unchanged.
+					TrackingController.Position p = new TrackingController.Position(top, 0);
+					int d1 = p.LatDegree();
+					int d2 = p.LatMin();
+					int d3 = p.LatSec();
 					this.textBox_top1.Text = System.Convert.ToString(d1);
 					this.textBox_top2.Text = System.Convert.ToString(d2);
 					this.textBox_top3.Text = System.Convert.ToString(d3);
@@ -1202,10 +1203,10 @@ namespace tools
 					else
 						this.radioButton3.Checked = false;
 					left = Math.Abs(left);
-					int s = (int)(left*3600+0.5);
-					int d1 = s/3600;
-					int d2 = s/60%60;
-					int d3 = s%60;
+					TrackingController.Position p = new TrackingController.Position(0, left);
+					int d1 = p.LonDegree();
+					int d2 = p.LonMin();
+					int d3 = p.LonSec();
 					this.textBox_left1.Text = System.Convert.ToString(d1);
 					this.textBox_left2.Text = System.Convert.ToString(d2);
 					this.textBox_left3.Text = System.Convert.ToString(d3);
@@ -1218,10 +1219,10 @@ namespace tools
 					else
 						this.radioButton5.Checked = false;
 					right = Math.Abs(right);
-					int s = (int)(right*3600+0.5);
-					int d1 = s/3600;
-					int d2 = s/60%60;
-					int d3 = s%60;
+					TrackingController.Position p = new TrackingController.Position(0, right);
+					int d1 = p.LonDegree();
+					int d2 = p.LonMin();
+					int d3 = p.LonSec();
 
 					this.textBox_right1.Text = System.Convert.ToString(d1);
 					this.textBox_right2.Text = System.Convert.ToString(d2);
@@ -1235,10 +1236,10 @@ namespace tools
 					else
 						this.radioButton8.Checked = true;
 					bottom = Math.Abs(bottom);
-					int s = (int)(bottom*3600+0.5);
-					int d1 = s/3600;
-					int d2 = s/60%60;
-					int d3 = s%60;
+					TrackingController.Position p = new TrackingController.Position(bottom, 0);
+					int d1 = p.LatDegree();
+					int d2 = p.LatMin();
+					int d3 = p.LatSec();
 
 					this.textBox_bottom1.Text = System.Convert.ToString(d1);
 					this.textBox_bottom2.Text = System.Convert.ToString(d2);
